@@ -36,6 +36,15 @@ public class PluginTests
         Type pluginType = Assembly.Load("InGameAchievements").GetTypes().Single(type => type.GetCustomAttribute<BepInPlugin>() != null);
         plugin = (MelonMod)Activator.CreateInstance(pluginType);
         ((BasePlugin)plugin).Load();
+        // Two more mods on the same shim, loaded after the plug-in.
+        var mods = new[] { new CountingMod(), new CountingMod() };
+        foreach (var mod in mods)
+        {
+            mod.Load();
+        }
+        MyTime.Update();
+        MyTime.FixedUpdate();
+        Assert.That(mods.Select(mod => (mod.lateInitializations, mod.updates, mod.fixedUpdates)), Is.All.EqualTo((1, 1, 1)));
 
         var postfixes = new (MethodInfo method, string postfix)[]
         {
@@ -182,5 +191,13 @@ public class PluginTests
     static void Click(GameObject button)
     {
         button.GetComponent<Button>().onClick.Invoke();
+    }
+
+    class CountingMod : MelonMod
+    {
+        public int lateInitializations, updates, fixedUpdates;
+        public override void OnLateInitializeMelon() => lateInitializations++;
+        public override void OnUpdate() => updates++;
+        public override void OnFixedUpdate() => fixedUpdates++;
     }
 }

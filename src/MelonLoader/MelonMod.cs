@@ -1,6 +1,7 @@
 using BepInEx.Unity.IL2CPP;
 using HarmonyLib;
 using System.Reflection;
+using System.Collections.Generic;
 using Il2CppInterop.Runtime;
 
 namespace MelonLoader;
@@ -16,14 +17,16 @@ public class MelonMod : BasePlugin
     public virtual string PLUGIN_NAME => "Mod Name Here";
     public virtual string PLUGIN_VERSION => "0.0.1";
     public static MelonMod melonModRef;
+    public static List<MelonMod> melonMods = new List<MelonMod>();
     public MelonMod() : base()
     {
         // The constructor reads the virtual property, so the Harmony id comes from whichever
         // override the runtime type provides.
         this.HarmonyInstance = new Harmony(PLUGIN_GUID);
-        // The static Update and FixedUpdate forward only to the most recently constructed
-        // instance.
+        // melonModRef is the most recently constructed instance. The static Update and
+        // FixedUpdate forward to every instance in melonMods.
         melonModRef = this;
+        melonMods.Add(this);
     }
 
     public virtual void OnInitializeMelon()
@@ -36,13 +39,18 @@ public class MelonMod : BasePlugin
     {
         // The subclass patches are applied before the MyTime hooks are installed.
         OnInitializeMelon();
-        // OnFixedUpdate
-        var fixedUpdatePostfix = new HarmonyMethod(typeof(MelonMod).GetMethod(nameof(FixedUpdate)));
-        HarmonyInstance.Patch(typeof(Assets.Scripts.Utility.MyTime).GetMethod(nameof(Assets.Scripts.Utility.MyTime.FixedUpdate)), postfix: fixedUpdatePostfix);
-        // OnUpdate
-        var updatePostfix = new HarmonyMethod(typeof(MelonMod).GetMethod(nameof(Update)));
-        HarmonyInstance.Patch(typeof(Assets.Scripts.Utility.MyTime).GetMethod(nameof(Assets.Scripts.Utility.MyTime.Update)), postfix: updatePostfix);
-
+        // Only the first mod installs the MyTime hooks, so each mod gets each call once.
+        if (melonMods[0] == this)
+        {
+            // OnFixedUpdate
+            var fixedUpdatePostfix = new HarmonyMethod(typeof(MelonMod).GetMethod(nameof(FixedUpdate)));
+            HarmonyInstance.Patch(typeof(Assets.Scripts.Utility.MyTime).GetMethod(nameof(Assets.Scripts.Utility.MyTime.FixedUpdate)), postfix: fixedUpdatePostfix);
+            // OnUpdate
+            var updatePostfix = new HarmonyMethod(typeof(MelonMod).GetMethod(nameof(Update)));
+            HarmonyInstance.Patch(typeof(Assets.Scripts.Utility.MyTime).GetMethod(nameof(Assets.Scripts.Utility.MyTime.Update)), postfix: updatePostfix);
+        }
+        // The plug-in is no Unity component, so nothing else calls Awake.
+        Awake();
     }
 
     public void Awake()
@@ -52,10 +60,16 @@ public class MelonMod : BasePlugin
 
     public static void FixedUpdate()
     {
-        melonModRef.OnFixedUpdate();
+        foreach (var mod in melonMods)
+        {
+            mod.OnFixedUpdate();
+        }
     }
     public static void Update()
     {
-        melonModRef.OnUpdate();
+        foreach (var mod in melonMods)
+        {
+            mod.OnUpdate();
+        }
     }
 }

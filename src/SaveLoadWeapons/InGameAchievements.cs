@@ -316,8 +316,8 @@ public class InGameAchievements : MelonMod
         // call Awake on all windows to clone all necessary data
         mmenu.tabUnlocks.GetComponent<UnlocksUi>().Awake();
         mmenu.quests.GetComponent<QuestsWindowNew>().Awake();
-        questsButton = GameObject.Find("B_Quests").GetComponent<MyButtonNormal>();
-        unlocksButton = GameObject.Find("B_Unlocks").GetComponent<MyButtonNormal>();
+        questsButton = GameObject.Find("B_Quests")?.GetComponent<MyButtonNormal>();
+        unlocksButton = GameObject.Find("B_Unlocks")?.GetComponent<MyButtonNormal>();
 
         if (questsButton == null)
         {
