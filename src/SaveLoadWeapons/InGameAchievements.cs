@@ -517,9 +517,9 @@ public class InGameAchievements : MelonMod
             return;
         }
 
-        var mPostfix = new HarmonyMethod(typeof(InGameAchievements).GetMethod(
+        var pausePostfix = new HarmonyMethod(typeof(InGameAchievements).GetMethod(
             nameof(PausePostfix), BindingFlags.Static | BindingFlags.NonPublic));
-        HarmonyInstance.Patch(method, postfix: mPostfix);
+        HarmonyInstance.Patch(method, postfix: pausePostfix);
         MethodInfo startMethod = type.GetMethod(PauseStartMethodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
         if (startMethod == null)
         {
@@ -527,9 +527,9 @@ public class InGameAchievements : MelonMod
             return;
         }
 
-        var pPostfix = new HarmonyMethod(typeof(InGameAchievements).GetMethod(
+        var pauseStartPostfix = new HarmonyMethod(typeof(InGameAchievements).GetMethod(
             nameof(PauseStartPostfix), BindingFlags.Static | BindingFlags.NonPublic));
-        HarmonyInstance.Patch(startMethod, postfix: pPostfix);
+        HarmonyInstance.Patch(startMethod, postfix: pauseStartPostfix);
 
         Type quickType = FindType(MainMenuTypeName);
         if (quickType == null)
@@ -544,9 +544,9 @@ public class InGameAchievements : MelonMod
             return;
         }
 
-        var qwPostfix = new HarmonyMethod(typeof(InGameAchievements).GetMethod(
+        var mainMenuPostfix = new HarmonyMethod(typeof(InGameAchievements).GetMethod(
             nameof(MainMenuPostfix), BindingFlags.Static | BindingFlags.NonPublic));
-        HarmonyInstance.Patch(quickWindowStart, postfix: qwPostfix);
+        HarmonyInstance.Patch(quickWindowStart, postfix: mainMenuPostfix);
 
         Type questType = FindType(QuestsTypeName);
         if (questType == null)
@@ -554,26 +554,26 @@ public class InGameAchievements : MelonMod
             MelonLogger.Error($"Type not found: {QuestsTypeName}");
             return;
         }
-        MethodInfo questStart = questType.GetMethod(QuestsMethodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-        if (questStart == null)
+        MethodInfo questsMethod = questType.GetMethod(QuestsMethodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+        if (questsMethod == null)
         {
             MelonLogger.Error($"Method not found: {questType.FullName}.{QuestsMethodName}()");
             return;
         }
 
-        var mqPostfix = new HarmonyMethod(typeof(InGameAchievements).GetMethod(
+        var questsPostfix = new HarmonyMethod(typeof(InGameAchievements).GetMethod(
             nameof(QuestsPostfix), BindingFlags.Static | BindingFlags.NonPublic));
-        HarmonyInstance.Patch(questStart, postfix: mqPostfix);
-        MethodInfo questStartEvt = questType.GetMethod(QuestsStartMethodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-        if (questStartEvt == null)
+        HarmonyInstance.Patch(questsMethod, postfix: questsPostfix);
+        MethodInfo questsStartMethod = questType.GetMethod(QuestsStartMethodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+        if (questsStartMethod == null)
         {
             MelonLogger.Error($"Method not found: {questType.FullName}.{QuestsStartMethodName}()");
             return;
         }
 
-        var getPostfix = new HarmonyMethod(typeof(InGameAchievements).GetMethod(
+        var questsStartPostfix = new HarmonyMethod(typeof(InGameAchievements).GetMethod(
             nameof(QuestsStartPostfix), BindingFlags.Static | BindingFlags.NonPublic));
-        HarmonyInstance.Patch(questStartEvt, postfix: getPostfix);
+        HarmonyInstance.Patch(questsStartMethod, postfix: questsStartPostfix);
 
         Type unlockType = FindType(UnlocksTypeName);
         if (unlockType == null)
@@ -581,26 +581,26 @@ public class InGameAchievements : MelonMod
             MelonLogger.Error($"Type not found: {UnlocksTypeName}");
             return;
         }
-        MethodInfo unlocksStart = unlockType.GetMethod(UnlocksMethodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-        if (unlocksStart == null)
+        MethodInfo unlocksMethod = unlockType.GetMethod(UnlocksMethodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+        if (unlocksMethod == null)
         {
             MelonLogger.Error($"Method not found: {unlockType.FullName}.{UnlocksMethodName}()");
             return;
         }
 
-        var ulPostfix = new HarmonyMethod(typeof(InGameAchievements).GetMethod(
+        var unlocksPostfix = new HarmonyMethod(typeof(InGameAchievements).GetMethod(
             nameof(UnlocksPostfix), BindingFlags.Static | BindingFlags.NonPublic));
-        HarmonyInstance.Patch(unlocksStart, postfix: ulPostfix);
-        MethodInfo unlocksStartEvt = unlockType.GetMethod(UnlocksStartMethodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-        if (unlocksStartEvt == null)
+        HarmonyInstance.Patch(unlocksMethod, postfix: unlocksPostfix);
+        MethodInfo unlocksStartMethod = unlockType.GetMethod(UnlocksStartMethodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+        if (unlocksStartMethod == null)
         {
             MelonLogger.Error($"Method not found: {unlockType.FullName}.{UnlocksStartMethodName}()");
             return;
         }
 
-        var gulPostfix = new HarmonyMethod(typeof(InGameAchievements).GetMethod(
+        var unlocksStartPostfix = new HarmonyMethod(typeof(InGameAchievements).GetMethod(
             nameof(UnlocksStartPostfix), BindingFlags.Static | BindingFlags.NonPublic));
-        HarmonyInstance.Patch(unlocksStartEvt, postfix: gulPostfix);
+        HarmonyInstance.Patch(unlocksStartMethod, postfix: unlocksStartPostfix);
     }
 
     public override void OnInitializeMelon()
