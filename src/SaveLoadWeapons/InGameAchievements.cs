@@ -242,48 +242,46 @@ public class InGameAchievements : MelonMod
         rect.anchorMin = min;
 
         // get random 3 achivements
-        float targetAchievement = 0.0f;
+        float targetProgress = 0.0f;
         List<MyAchievement> inWorkAchivements = new List<MyAchievement>();
         // Each pass picks the unfinished achievement with the highest progress that has not been
         // picked yet. The -0.1 threshold lets zero-progress entries qualify. When none are left,
         // null is appended, so the list always has exactly 21 entries, indexed 0 to 20.
         for (int achCounter = 0; achCounter < 21; achCounter++) // start with achievements which we have most progress with
         {
-            targetAchievement = -0.1f;
-            MyAchievement achievementToAdd = null;
+            targetProgress = -0.1f;
             MyAchievement iterAchievement = null;
             foreach (var iter in DataManager.Instance.achievementsData)
             {
-                if (iter.Value.GetProgress() > targetAchievement && !iter.Value.IsCompleted() && !inWorkAchivements.Contains(iter.Value))
+                if (iter.Value.GetProgress() > targetProgress && !iter.Value.IsCompleted() && !inWorkAchivements.Contains(iter.Value))
                 {
-                    targetAchievement = iter.Value.GetProgress();
+                    targetProgress = iter.Value.GetProgress();
                     iterAchievement = iter.Value;
                 }
             }
             if (iterAchievement != null)
             {
                 inWorkAchivements.Add(iterAchievement);
-                achievementToAdd = iterAchievement;
             }
             else
-                inWorkAchivements.Add(achievementToAdd);
+                inWorkAchivements.Add(null);
 
         }
 
         // Three distinct indices are drawn. The upper bound 20 is exclusive, so the first draw is
         // in 4..19, the next in 5..19, and the last in 6..19. The top four by progress are
         // therefore never shown.
-        System.Random randXPGenerator = new System.Random();
+        System.Random randomGenerator = new System.Random();
         List<int> randIndex = new List<int>();
         for (int achNum = 4; achNum < 7; achNum++)
         {
-            int xpIndex = randXPGenerator.Next(achNum, 20);
-            while (randIndex.Contains(xpIndex))
+            int achievementIndex = randomGenerator.Next(achNum, 20);
+            while (randIndex.Contains(achievementIndex))
             {
-                xpIndex = randXPGenerator.Next(achNum, 20);
+                achievementIndex = randomGenerator.Next(achNum, 20);
             }
-            randIndex.Add(xpIndex);
-            MyAchievement achievementPresent = inWorkAchivements[xpIndex];
+            randIndex.Add(achievementIndex);
+            MyAchievement achievementPresent = inWorkAchivements[achievementIndex];
             // Finds an entry by name. Each entry it handles is renamed, so the next Find returns a
             // different entry.
             QuickQuestContainer objectToExamine = GameObject.Find("QuestEntry(Clone)").GetComponent<QuickQuestContainer>();
