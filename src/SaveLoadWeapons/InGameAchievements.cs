@@ -329,31 +329,31 @@ public class InGameAchievements : MelonMod
         }
 
         // instantiate buttons for main menu to replace old buttons
-        Transform questsWindowAnchor = questsButton.transform.parent;
+        Transform questsButtonAnchor = questsButton.transform.parent;
         // Each original button is detached and kept alive for the pause menu. A clone is placed
         // where the original was.
         questsButton.transform.SetParent(null, false);
         GameObject.DontDestroyOnLoad(questsButton);
-        newQuestsButton = UnityEngine.Object.Instantiate(questsButton.gameObject, questsWindowAnchor).GetComponent<MyButtonNormal>();
+        newQuestsButton = UnityEngine.Object.Instantiate(questsButton.gameObject, questsButtonAnchor).GetComponent<MyButtonNormal>();
 
-        Transform unlocksWindowAnchor = unlocksButton.transform.parent;
+        Transform unlocksButtonAnchor = unlocksButton.transform.parent;
         unlocksButton.transform.SetParent(null, false);
         GameObject.DontDestroyOnLoad(unlocksButton);
-        newUnlocksButton = UnityEngine.Object.Instantiate(unlocksButton.gameObject, unlocksWindowAnchor).GetComponent<MyButtonNormal>();
+        newUnlocksButton = UnityEngine.Object.Instantiate(unlocksButton.gameObject, unlocksButtonAnchor).GetComponent<MyButtonNormal>();
 
         // store other buttons in place
         MyButtonNormal otherButton = GameObject.Find("B_Shop").GetComponent<MyButtonNormal>();
         otherButton.transform.SetParent(null, false);
         // replace the old unlocks
-        newUnlocksButton.transform.SetParent(unlocksWindowAnchor);
+        newUnlocksButton.transform.SetParent(unlocksButtonAnchor);
         // From here on, the new* button fields refer to the persistent originals.
         // PauseStartPostfix moves those into the pause menu.
         newUnlocksButton = unlocksButton;
         // replace the old quests
-        newQuestsButton.transform.SetParent(unlocksWindowAnchor);
+        newQuestsButton.transform.SetParent(unlocksButtonAnchor);
         newQuestsButton = questsButton;
         // return other buttons
-        otherButton.transform.SetParent(unlocksWindowAnchor, false);
+        otherButton.transform.SetParent(unlocksButtonAnchor, false);
     }
 
     /// <summary>
